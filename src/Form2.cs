@@ -1,4 +1,4 @@
-using MigraDoc.Rendering;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,13 +11,14 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using Color = System.Drawing.Color;
-using Image = MigraDoc.DocumentObjectModel.Shapes.Image;
-using BorderStyle = MigraDoc.DocumentObjectModel.BorderStyle;
-using TabAlignment = MigraDoc.DocumentObjectModel.TabAlignment;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
+using BorderStyle = MigraDocCore.DocumentObjectModel.BorderStyle;
+using TabAlignment = MigraDocCore.DocumentObjectModel.TabAlignment;
 
 namespace AmpliProgrammer {
   public class Form2 : Form
@@ -102,7 +103,7 @@ namespace AmpliProgrammer {
       // prova a leggere la temperatura e SW
       do {
         await GetTemp();        
-        if(statusbarTemp.Text == "0°C") {                          
+        if(statusbarTemp.Text == "...") {                          
           statusbarTemp.Text = "...";
           if(MessageBox.Show(Program.Traduci(36, "Lettura non riuscita. Controllare i collegamenti."), Program.Traduci(37, "Errore di comunicazione"), MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) != DialogResult.Retry) {
             if(serialPort1.IsOpen)
@@ -166,8 +167,7 @@ namespace AmpliProgrammer {
       }
     }
     /// <summary>
-    /// This static initializer runs once per process, so port keeps the value Form1.port had when
-    /// Form2 was first used.
+    /// This static initializer runs once per process, so Form1 sets port again on each Connect.
     /// </summary>
     public static string port = Form1.port;
     private void Open_serial()
@@ -1003,6 +1003,7 @@ namespace AmpliProgrammer {
         btnProgram.Enabled = true;
         programmaToolStripMenuItem.Enabled = true;
       }
+      timerTemp.Start();
     }
 
     /// <summary>
@@ -1078,10 +1079,12 @@ namespace AmpliProgrammer {
       return ms.ToArray();
     }
     /// <summary>
-    /// The "base64:" prefix lets MigraDoc take image data from a string instead of a file path.
+    /// The image source is named by its "base64:" text, so one picture is kept once in the PDF.
     /// </summary>
-    static private string Base64FromByteArray(byte[] image) {      
-      return "base64:" + Convert.ToBase64String(image);
+    static private ImageSource.IImageSource Base64FromByteArray(byte[] image) {      
+      if(ImageSource.ImageSourceImpl == null)
+        ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+      return ImageSource.FromBinary("base64:" + Convert.ToBase64String(image), () => image, 75);
     }
     static Document document;
     /// <summary>
@@ -1127,7 +1130,7 @@ namespace AmpliProgrammer {
       _paragraph.Format.Alignment = ParagraphAlignment.Center;
       
       /************************** HEADER ***************************/
-      string base64welrolor = "";
+      ImageSource.IImageSource base64welrolor = null;
       if(Properties.Settings.Default.isSyririo) {
         base64welrolor = Base64FromByteArray(ExtractResource(Properties.Resources.syririo));
       }
@@ -1186,9 +1189,9 @@ namespace AmpliProgrammer {
       row.Format.Alignment = ParagraphAlignment.Center;
       row.Format.Font.Bold = true;
       if(Properties.Settings.Default.isWelroLor)
-        row.Shading.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(246, 173, 177);
+        row.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(246, 173, 177);
       else if(Properties.Settings.Default.isSyririo)
-        row.Shading.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(132, 193, 233);
+        row.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(132, 193, 233);
       row.Height = "1.5cm";
       row.Format.Alignment = ParagraphAlignment.Center;
       row.VerticalAlignment = VerticalAlignment.Center;
@@ -1304,7 +1307,7 @@ namespace AmpliProgrammer {
       // Create a renderer for the MigraDoc _document.
       PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true);
       // Associate the MigraDoc _document with a renderer
-      MigraDoc.DocumentObjectModel.Document document = CreateDocument();
+      MigraDocCore.DocumentObjectModel.Document document = CreateDocument();
       pdfRenderer.Document = document;
       // Layout and render _document to PDF
       pdfRenderer.DocumentRenderer = pdfRenderer.DocumentRenderer;
@@ -1700,7 +1703,7 @@ namespace AmpliProgrammer {
       dataGridView1.Columns["non_aggregare"].HeaderText = Program.Traduci(33, dataGridView1.Columns["non_aggregare"].HeaderText);
       toolStripStatusLabel1.Text = Program.Traduci(34, toolStripStatusLabel1.Text);
       toolStripStatusLabel5.Text = Program.Traduci(35, toolStripStatusLabel5.Text);
-      cellValue = false;
+      cellValue = true;
     }
 
     protected override void Dispose(bool disposing) {
