@@ -49,24 +49,24 @@ namespace AmpliProgrammer {
       // 
       this.pictureLogo.Image = Properties.Resources.X_Prog_logo;
       this.pictureLogo.Location = new System.Drawing.Point(12, 12);
-      this.pictureLogo.Size = new System.Drawing.Size(320, 80);
+      this.pictureLogo.Size = new System.Drawing.Size(360, 80);
       this.pictureLogo.SizeMode = PictureBoxSizeMode.Zoom;
       // 
       // lblPort
       // 
       this.lblPort.Location = new System.Drawing.Point(12, 108);
-      this.lblPort.Size = new System.Drawing.Size(100, 23);
+      this.lblPort.Size = new System.Drawing.Size(150, 23);
       this.lblPort.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
       // cmbPort
       // 
-      this.cmbPort.Location = new System.Drawing.Point(118, 108);
+      this.cmbPort.Location = new System.Drawing.Point(168, 108);
       this.cmbPort.Name = "cmbPort";
-      this.cmbPort.Size = new System.Drawing.Size(214, 23);
+      this.cmbPort.Size = new System.Drawing.Size(204, 23);
       // 
       // btnConnect
       // 
-      this.btnConnect.Location = new System.Drawing.Point(212, 145);
+      this.btnConnect.Location = new System.Drawing.Point(252, 145);
       this.btnConnect.Name = "btnConnect";
       this.btnConnect.Size = new System.Drawing.Size(120, 30);
       this.btnConnect.Click += new EventHandler(this.btnConnect_Click);
@@ -74,7 +74,7 @@ namespace AmpliProgrammer {
       // Form1
       // 
       this.AcceptButton = this.btnConnect;
-      this.ClientSize = new System.Drawing.Size(344, 187);
+      this.ClientSize = new System.Drawing.Size(384, 187);
       this.Controls.Add(this.pictureLogo);
       this.Controls.Add(this.lblPort);
       this.Controls.Add(this.cmbPort);

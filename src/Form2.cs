@@ -1398,7 +1398,10 @@ namespace AmpliProgrammer {
     private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
       // ready and cellValue stop bulk programmatic changes from recounting on every cell.
       if(ready && cellValue) {
+        // Under Mono, CommitEdit raises CellValueChanged again; cellValue keeps it out of here.
+        cellValue = false;
         dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
+        cellValue = true;
         int colIndex = e.ColumnIndex;
         int rowIndex = e.RowIndex;
         Color nonaggr = Color.Orange;

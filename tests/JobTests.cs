@@ -30,11 +30,14 @@ namespace Tests {
     }
 
     /// <summary>
-    /// A click on a check box of the grid: its value turns, then the grid raises CellContentClick.
+    /// A click on a check box of the grid: the cell becomes current and is edited (EditOnEnter), its
+    /// edited value turns, then the grid raises CellContentClick, whose handler commits the edit.
     /// </summary>
     static void Click(Form2 form2, int channel, string column) {
       var cell = Cell(form2, channel, column);
-      cell.Value = !(bool)cell.Value;
+      cell.DataGridView.CurrentCell = cell;
+      ((IDataGridViewEditingCell)cell).EditingCellFormattedValue = !(bool)cell.Value;
+      cell.DataGridView.NotifyCurrentCellDirty(true);
       Raise(cell.DataGridView, "OnCellContentClick", new DataGridViewCellEventArgs(cell.ColumnIndex, cell.RowIndex));
     }
 
