@@ -31,7 +31,8 @@ namespace Tests {
 
     /// <summary>
     /// A click on a check box of the grid: the cell becomes current and is edited (EditOnEnter), its
-    /// edited value turns, then the grid raises CellContentClick, whose handler commits the edit.
+    /// edited value turns, then the grid raises CellContentClick, whose handler commits the edit;
+    /// the edit ends as when the focus moves on.
     /// </summary>
     static void Click(Form2 form2, int channel, string column) {
       var cell = Cell(form2, channel, column);
@@ -39,6 +40,7 @@ namespace Tests {
       ((IDataGridViewEditingCell)cell).EditingCellFormattedValue = !(bool)cell.Value;
       cell.DataGridView.NotifyCurrentCellDirty(true);
       Raise(cell.DataGridView, "OnCellContentClick", new DataGridViewCellEventArgs(cell.ColumnIndex, cell.RowIndex));
+      cell.DataGridView.EndEdit();
     }
 
     static void Raise(Control control, string method, EventArgs e) {
