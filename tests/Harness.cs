@@ -66,11 +66,6 @@ namespace Tests {
       }
     }
 
-    public static void Pump(int milliseconds) {
-      var end = DateTime.Now.AddMilliseconds(milliseconds);
-      Until(() => DateTime.Now > end);
-    }
-
     static void Answer(object sender, EventArgs e) {
       foreach(Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList()) {
         if(form.GetType().Name == "DialogForm") {

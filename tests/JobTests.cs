@@ -59,6 +59,13 @@ namespace Tests {
       return Ui.Get<ToolStripStatusLabel>(form2, label).Text;
     }
 
+    /// <summary>
+    /// The table of the report that CreateDocument built last.
+    /// </summary>
+    static Table ReportTable() {
+      return (Table)typeof(Form2).GetField("table", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+    }
+
     static Form1 Start() {
       return Application.OpenForms.OfType<Form1>().Last();
     }
@@ -213,7 +220,7 @@ namespace Tests {
         Click(form2, "btnGenPdf");
         Assert.Equal(new[] { "Open file?" }, Ui.Seen);
         Assert.Equal("%PDF", File.ReadAllText(Ui.FileName).Substring(0, 4));
-        var table = (Table)typeof(Form2).GetField("table", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var table = ReportTable();
         var texts = Enumerable.Range(1, 4).Select(row => ((Doc.FormattedText)((Doc.Paragraph)table.Rows[row].Cells[1].Elements[0]).Elements[0]).Elements
           .Cast<Doc.DocumentObject>().Aggregate("", (text, element) => text + ((element as Doc.Text)?.Content ?? " ")));
         Assert.Equal(new[] { "21÷23,26*", "-", "B III*", "-" }, texts);
@@ -332,7 +339,7 @@ namespace Tests {
           var form2 = device.Connect();
           Assert.Equal(ColorTranslator.FromHtml("#84C1E9"), Cell(form2, 3, "Canale").Style.BackColor);
           Ui.Call(form2, "CreateDocument");
-          var table = (Table)typeof(Form2).GetField("table", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+          var table = ReportTable();
           Assert.Equal(new Doc.Color(132, 193, 233).RGB, table.Rows[0].Shading.Color.RGB);
         });
       } finally {
