@@ -73,11 +73,11 @@ namespace AmpliProgrammer {
       for(int i = 21; i <= 60; i++) {
         dataGridView1.Rows.Add(new object[] { i.ToString(), false, false, false, false, false });
         if(i % 2 == 0) {
-          dataGridView1.Rows[i - 21].DefaultCellStyle.BackColor = back_color;
-          dataGridView1.Rows[i - 21].DefaultCellStyle.SelectionBackColor = back_color;
+          dataGridView1.Rows[i - 20].DefaultCellStyle.BackColor = back_color;
+          dataGridView1.Rows[i - 20].DefaultCellStyle.SelectionBackColor = back_color;
         } else {
-          dataGridView1.Rows[i - 21].DefaultCellStyle.BackColor = Color.White;
-          dataGridView1.Rows[i - 21].DefaultCellStyle.SelectionBackColor = Color.White;
+          dataGridView1.Rows[i - 20].DefaultCellStyle.BackColor = Color.White;
+          dataGridView1.Rows[i - 20].DefaultCellStyle.SelectionBackColor = Color.White;
         }
       }
       dataGridView1.Rows[0].Cells["non_aggregare"].Style.BackColor = Color.Orange;
