@@ -42,7 +42,7 @@ namespace AmpliProgrammer {
       }
       if(!File.Exists("lang\\en.txt")) {
         ingleseToolStripMenuItem.Visible = false; }
-      else if(File.Exists("lang\\fr.txt") && Program.FILE_LINGUA == "lang\\fr.txt") {
+      if(File.Exists("lang\\fr.txt") && Program.FILE_LINGUA == "lang\\fr.txt") {
         franceseToolStripMenuItem.Checked = true; }
       else if(File.Exists("lang\\de.txt") && Program.FILE_LINGUA == "lang\\de.txt") {
         tedescoToolStripMenuItem.Checked = true; }
@@ -637,9 +637,8 @@ namespace AmpliProgrammer {
       return true;
     }
     /// <summary>
-    /// Queries the temperature with "T;", polling up to 10 times 200 ms apart. It returns false
-    /// only when the value field is "0". If no T reply arrives, data[1] comes from the last read,
-    /// or is "ERR" when that read had fewer than three fields, and the result is true.
+    /// Queries the temperature with "T;", polling up to 10 times 200 ms apart. It returns false,
+    /// stops the timer and shows "..." when the value field is "0" or no T reply arrives.
     /// </summary>
     async System.Threading.Tasks.Task<bool> GetTemp()
     {
@@ -664,7 +663,7 @@ namespace AmpliProgrammer {
       Close_serial();
       statusbarTemp.Image = null;
       statusbarTemp.Text = data[1] + "°C";
-      if(data[1] == "0") {
+      if(data[0] != "T" || data[1] == "0") {
         timerTemp.Stop();
         statusbarTemp.Text = "...";
         return false;
@@ -715,9 +714,9 @@ namespace AmpliProgrammer {
       return false;
     }
     /// <summary>
-    /// Each line must be five integers separated by ';', in the CalcolaFiltri layout; int.Parse
-    /// throws on anything else. Program stays disabled when the file equals array, which holds the
-    /// list last read, programmed or saved.
+    /// Each line must be five integers separated by ';', in the CalcolaFiltri layout; a line that
+    /// int.Parse refuses gives the open error. Program stays disabled when the file equals array,
+    /// which holds the list last read, programmed or saved.
     /// </summary>
     void ApriFile(string path) {
       btnGenPdf.Enabled = false;
@@ -727,7 +726,13 @@ namespace AmpliProgrammer {
         List<object> list = new List<object>();
         foreach(string line in lines)
         {
-          int[] intArry = Array.ConvertAll(line.Split(';'), int.Parse);
+          int[] intArry;
+          try {
+            intArry = Array.ConvertAll(line.Split(';'), int.Parse);
+          } catch(FormatException) {
+            MessageBox.Show(Program.Traduci(44, "Il file risulta già aperto o non disponibile, riprovare."), Program.Traduci(45, "Errore apertura"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return;
+          }
           list.Add(intArry);
         }
         MessageBoxIcon icona = MessageBoxIcon.Information;
@@ -898,12 +903,12 @@ namespace AmpliProgrammer {
       if(await GetTemp())
       {
         await ReadMemory();
-        foreach(Control x in this.Controls)
-        {
-          if(x != statusStrip1 && x != pnlProgress)
-            x.Enabled = true;
-        }
         MessageBox.Show(Program.Traduci(48, "Configurazione letta con successo!"), Program.Traduci(49, "Leggi configurazione"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+      }
+      foreach(Control x in this.Controls)
+      {
+        if(x != statusStrip1 && x != pnlProgress)
+          x.Enabled = true;
       }
       timerTemp.Start();
       statusbarTP.Text = CalcolaFiltri().Count() + "/32";
@@ -921,13 +926,13 @@ namespace AmpliProgrammer {
       {
         await ResetMemory();
         await ReadMemory();
-        foreach(Control x in this.Controls)
-        {
-          if(x != statusStrip1 && x != pnlProgress)
-            x.Enabled = true;
-        }
         UpdateView(array);
         MessageBox.Show(Program.Traduci(50, "Reset eseguito con successo!"), Program.Traduci(26, "Reset"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+      }
+      foreach(Control x in this.Controls)
+      {
+        if(x != statusStrip1 && x != pnlProgress)
+          x.Enabled = true;
       }
       timerTemp.Start();
       btnProgram.Enabled = false;
@@ -962,11 +967,6 @@ namespace AmpliProgrammer {
         if(prog_ok) {
           await ReadMemory();
         }        
-        foreach(Control x in this.Controls)
-        {
-          if(x != statusStrip1 && x != pnlProgress)
-            x.Enabled = true;
-        }
         bool uguali = true;
         int i = 0;
         if(array.Count != array2.Count) {
@@ -993,6 +993,11 @@ namespace AmpliProgrammer {
           UpdateView(array);
           statusbarTP.Text = CalcolaFiltri().Count() + "/32";
       }
+      foreach(Control x in this.Controls)
+      {
+        if(x != statusStrip1 && x != pnlProgress)
+          x.Enabled = true;
+      }
       if(riuscito)
       {
         btnGenPdf.Enabled = true;
@@ -1014,8 +1019,8 @@ namespace AmpliProgrammer {
       await async_timerTemp();
     }
     /// <summary>
-    /// Choosing Retry calls this method again, repeating until the read succeeds or Cancel is
-    /// chosen.
+    /// Choosing Retry starts the timer again and calls this method again, repeating until the read
+    /// succeeds or Cancel is chosen.
     /// </summary>
     async Task async_timerTemp() {
       if(!await GetTemp()) {
@@ -1028,6 +1033,7 @@ namespace AmpliProgrammer {
           FormState.PreviousPage = this;
         } else {
           if(res == DialogResult.Retry) {
+            timerTemp.Start();
             await async_timerTemp();
           }
         }
@@ -1062,12 +1068,17 @@ namespace AmpliProgrammer {
     }
 
     private async void StatusbarTemp_Click(object sender, EventArgs e) {
+      // A stopped timer means a serial operation holds the port.
+      if(!timerTemp.Enabled)
+        return;
       timerTemp.Stop();
       await GetTemp();
       timerTemp.Start();
     }
 
     private async void StatusbarSw_ClickAsync(object sender, EventArgs e) {
+      if(!timerTemp.Enabled)
+        return;
       await GetSw();
     }
 

@@ -16,8 +16,9 @@ namespace AmpliProgrammer
         public static string Traduci( int index, string backup)
         {
             string lineARCH;
-            // Reads the file again on every call. A missing file throws here rather than falling
-            // back to backup.
+            // Reads the file again on every call. A missing file gives backup.
+            if (!File.Exists(FILE_LINGUA))
+                return backup;
             using(var sr = new StreamReader(FILE_LINGUA))
             {
                 

@@ -138,6 +138,13 @@ namespace Tests {
       }
     }
 
+    /// <summary>
+    /// Stops the stand-in, so that it answers nothing, as a programmer unplugged.
+    /// </summary>
+    public void Unplug() {
+      Process.Start("kill", "-STOP " + process.Id).WaitForExit();
+    }
+
     public void Dispose() {
       Ui.Run(() => {
         foreach(Form form in Application.OpenForms.Cast<Form>().ToList())

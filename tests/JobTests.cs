@@ -97,13 +97,19 @@ namespace Tests {
     }
 
     [Fact]
-    public void Opening_WithTemperatureZero_AsksAndCancelGoesBackToForm1() {
+    public void Opening_WithTemperatureZeroOrNoReply_AsksAndCancelGoesBackToForm1() {
       using(var device = new Device("--temp", "0")) Ui.Run(() => {
         Ui.Reply = DialogResult.Cancel;
         var form2 = device.Connect();
         Assert.Equal(new[] { "Communication error" }, Ui.Seen);
         Assert.True(Start().Visible);
         Assert.False(form2.Visible);
+      });
+      using(var device = new Device()) Ui.Run(() => {
+        device.Unplug();
+        Ui.Reply = DialogResult.Cancel;
+        Assert.False(device.Connect().Visible);
+        Assert.Equal(new[] { "Communication error" }, Ui.Seen);
       });
     }
 
@@ -152,7 +158,7 @@ namespace Tests {
     }
 
     [Fact]
-    public void ReadAgain_ShowsTheDeviceInsteadOfTheEditedGrid() {
+    public void ReadAgain_ShowsTheDeviceInsteadOfTheEditedGrid_AndUnlocksWhenNoReply() {
       using(var device = new Device("--load", Dmx("2;0;470;478;-3"))) Ui.Run(() => {
         var form2 = device.Connect();
         Click(form2, 21, "IN3");
@@ -161,6 +167,10 @@ namespace Tests {
         Assert.True(Ticked(form2, 21, "IN2"));
         Assert.False(Ticked(form2, 21, "IN3"));
         Assert.False(Ui.Get<Button>(form2, "btnProgram").Enabled);
+        device.Unplug();
+        Click(form2, "btnUpdate");
+        Ui.Until(() => Device.Idle(form2), 10);
+        Assert.Equal("...", Status(form2, "statusbarTemp"));
       });
     }
 

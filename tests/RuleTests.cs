@@ -59,13 +59,15 @@ namespace Tests {
     }
 
     [Fact]
-    public void Traduci_GivesTheLineWithBreaks_OrTheBackupPastTheEnd() {
+    public void Traduci_GivesTheLineWithBreaks_OrTheBackupPastTheEndOrWithoutTheFile() {
       var file = Program.FILE_LINGUA;
       Program.FILE_LINGUA = Path.GetTempFileName();
       try {
         File.WriteAllLines(Program.FILE_LINGUA, new[] { "Exit", "one;two" });
         Assert.Equal("one\ntwo", Program.Traduci(1, "x"));
         Assert.Equal("backup", Program.Traduci(5, "backup"));
+        File.Delete(Program.FILE_LINGUA);
+        Assert.Equal("backup", Program.Traduci(0, "backup"));
       } finally {
         Program.FILE_LINGUA = file;
       }
