@@ -264,7 +264,7 @@ namespace AmpliProgrammer {
     /// reordered to {input, slot, start, end, marker} to match CalcolaFiltri and added to the
     /// shared array field, which is cleared first.
     /// </summary>
-    async System.Threading.Tasks.Task ReadMemory()
+    async Task ReadMemory()
     {
       array.Clear();
       Open_serial();
@@ -285,7 +285,7 @@ namespace AmpliProgrammer {
         while(data[0] != "R")
         {
           data = Read_serial().Split(';');
-          await System.Threading.Tasks.Task.Delay(200);
+          await Task.Delay(200);
           if(i > 10)
             Send_serial("R;" + tp + ";");
           i++;
@@ -317,7 +317,7 @@ namespace AmpliProgrammer {
     /// <summary>
     /// Sends "*;" and waits, with no attempt limit, for a reply starting with "*".
     /// </summary>
-    async System.Threading.Tasks.Task ResetMemory()
+    async Task ResetMemory()
     {
       Open_serial();
       Send_serial("*;");
@@ -325,10 +325,10 @@ namespace AmpliProgrammer {
       while(data[0] != "*")
       {
         data = Read_serial().Split(';');
-        await System.Threading.Tasks.Task.Delay(200);
+        await Task.Delay(200);
       }
       Close_serial();
-      await System.Threading.Tasks.Task.Delay(500);
+      await Task.Delay(500);
     }
     /// <summary>
     /// Turns an ascending int array into ranges: [21,22,23,25] gives "21-23,25", a single element
@@ -585,7 +585,7 @@ namespace AmpliProgrammer {
     /// reopened and the command resent. With an empty list it returns false without contacting the
     /// device.
     /// </summary>
-    async System.Threading.Tasks.Task<bool> ProgramMemory()
+    async Task<bool> ProgramMemory()
     {
       if(array.Count > 0)
       {
@@ -604,11 +604,11 @@ namespace AmpliProgrammer {
           string[] data = new string[3]; 
           int k = 0;
           while(data[1] != a[1].ToString()) {
-            await System.Threading.Tasks.Task.Delay(150);
+            await Task.Delay(150);
             data = Read_serial().Split(';');
             if(data.Count() < 3)
               data = new string[3];
-            await System.Threading.Tasks.Task.Delay(150);
+            await Task.Delay(150);
             k++;
             if(k > 10) {              
               Close_serial();
@@ -620,14 +620,14 @@ namespace AmpliProgrammer {
           f++;
           progressBar.Value = perc;
           lblProgressPerc.Text = string.Format("{0}%", perc);
-          await System.Threading.Tasks.Task.Delay(200);
+          await Task.Delay(200);
         }
         Close_serial();
         int percentuale = 0;
         pnlProgress.Visible = false;
         progressBar.Value = percentuale;
         lblProgressPerc.Text = string.Format("{0}%", percentuale);
-        await System.Threading.Tasks.Task.Delay(500);          
+        await Task.Delay(500);          
       }
       else
       {
@@ -640,7 +640,7 @@ namespace AmpliProgrammer {
     /// Queries the temperature with "T;", polling up to 10 times 200 ms apart. It returns false,
     /// stops the timer and shows "..." when the value field is "0" or no T reply arrives.
     /// </summary>
-    async System.Threading.Tasks.Task<bool> GetTemp()
+    async Task<bool> GetTemp()
     {
       statusbarTemp.Text = "";
       statusbarTemp.Image = Properties.Resources.loading_anim;
@@ -651,7 +651,7 @@ namespace AmpliProgrammer {
       while(data[0] != "T")
       {
         data = Read_serial().Split(';');
-        await System.Threading.Tasks.Task.Delay(200);
+        await Task.Delay(200);
         // Short replies are replaced so that data[1] is always readable after the loop.
         if(data.Count() < 3)
           data = new[] { "", "ERR", "" };
@@ -674,7 +674,7 @@ namespace AmpliProgrammer {
     /// Uses the same polling as GetTemp with "S;". The label shows the second field, or "ERR" when
     /// nothing usable arrived.
     /// </summary>
-    async System.Threading.Tasks.Task GetSw()
+    async Task GetSw()
     {
       statusbarSw.Text = "";
       statusbarSw.Image = Properties.Resources.loading_anim;
@@ -685,7 +685,7 @@ namespace AmpliProgrammer {
       while(data[0] != "S")
       {
         data = Read_serial().Split(';');
-        await System.Threading.Tasks.Task.Delay(200);
+        await Task.Delay(200);
         if(data.Count() < 3)
           data = new[] { "", "ERR", "" };
         i++;
@@ -880,7 +880,7 @@ namespace AmpliProgrammer {
         {
           sb.AppendLine(string.Join(csv, (int[])array[i]));
         }
-        System.IO.File.WriteAllText(fileName, sb.ToString());
+        File.WriteAllText(fileName, sb.ToString());
       }
     }
     bool cellValue = true;
@@ -962,7 +962,7 @@ namespace AmpliProgrammer {
       {
         // Resetting first means slots past the end of the new list read back as empty.
         await ResetMemory();
-        await System.Threading.Tasks.Task.Delay(300);
+        await Task.Delay(300);
         bool prog_ok = await ProgramMemory();
         if(prog_ok) {
           await ReadMemory();
@@ -1318,7 +1318,7 @@ namespace AmpliProgrammer {
       // Create a renderer for the MigraDoc _document.
       PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true);
       // Associate the MigraDoc _document with a renderer
-      MigraDocCore.DocumentObjectModel.Document document = CreateDocument();
+      Document document = CreateDocument();
       pdfRenderer.Document = document;
       // Layout and render _document to PDF
       pdfRenderer.DocumentRenderer = pdfRenderer.DocumentRenderer;

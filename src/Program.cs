@@ -55,7 +55,7 @@ namespace AmpliProgrammer
         static void  Main(string[] args)
         {
             //IDENTIFICA LINGUA PC
-             System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InstalledUICulture;
+             CultureInfo ci = CultureInfo.InstalledUICulture;
 
             //ITALIANO
             if (ci.Name.Contains("it"))
