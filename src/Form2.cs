@@ -104,7 +104,6 @@ namespace AmpliProgrammer {
       do {
         await GetTemp();        
         if(statusbarTemp.Text == "...") {                          
-          statusbarTemp.Text = "...";
           if(MessageBox.Show(Program.Traduci(36, "Lettura non riuscita. Controllare i collegamenti."), Program.Traduci(37, "Errore di comunicazione"), MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) != DialogResult.Retry) {
             if(serialPort1.IsOpen)
               serialPort1.Close();
@@ -119,13 +118,10 @@ namespace AmpliProgrammer {
       } while(temp_ok == false);
 
       if(temp_ok) {
-        bool ok = true;
         await GetSw();
-        if(ok) {
-          await ReadMemory();
-          btnProgram.Enabled = false;
-          programmaToolStripMenuItem.Enabled = false;
-        }
+        await ReadMemory();
+        btnProgram.Enabled = false;
+        programmaToolStripMenuItem.Enabled = false;
 
         // riabilita tutti i controlli
         foreach(Control x in this.Controls) {
@@ -1321,7 +1317,6 @@ namespace AmpliProgrammer {
       Document document = CreateDocument();
       pdfRenderer.Document = document;
       // Layout and render _document to PDF
-      pdfRenderer.DocumentRenderer = pdfRenderer.DocumentRenderer;
       pdfRenderer.RenderDocument();
 
       saveFileDialogPdf.FileName = "Report X-PROG";

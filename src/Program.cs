@@ -27,7 +27,7 @@ namespace AmpliProgrammer
                 {
                     // Skips index lines, so index 0 gives the first line. Past the end of the
                     // file, ReadLine keeps returning null.
-                    string nnulla = sr.ReadLine();
+                    sr.ReadLine();
                 }
 
                 //PRENDO LA FRASE
