@@ -1137,14 +1137,14 @@ namespace AmpliProgrammer {
       _paragraph.Format.Alignment = ParagraphAlignment.Center;
       
       /************************** HEADER ***************************/
-      ImageSource.IImageSource base64welrolor = null;
+      ImageSource.IImageSource logo = null;
       if(Properties.Settings.Default.isSyririo) {
-        base64welrolor = Base64FromByteArray(ExtractResource(Properties.Resources.syririo));
+        logo = Base64FromByteArray(ExtractResource(Properties.Resources.syririo));
       }
       else if(Properties.Settings.Default.isWelroLor) {
-        base64welrolor = Base64FromByteArray(ExtractResource(Properties.Resources.welrolor));
+        logo = Base64FromByteArray(ExtractResource(Properties.Resources.welrolor));
       }
-      Image image2 = section.Headers.Primary.AddImage(base64welrolor);
+      Image image2 = section.Headers.Primary.AddImage(logo);
       image2.Height = "2.5cm";
       image2.LockAspectRatio = true;
       image2.RelativeVertical = RelativeVertical.Line;
