@@ -102,8 +102,7 @@ namespace AmpliProgrammer {
       
       // prova a leggere la temperatura e SW
       do {
-        await GetTemp();        
-        if(statusbarTemp.Text == "...") {                          
+        if(!await GetTemp()) {
           if(MessageBox.Show(Program.Traduci(36, "Lettura non riuscita. Controllare i collegamenti."), Program.Traduci(37, "Errore di comunicazione"), MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) != DialogResult.Retry) {
             if(serialPort1.IsOpen)
               serialPort1.Close();
