@@ -33,9 +33,10 @@ namespace AmpliProgrammer {
       port = cmbPort.Text;
       Form2.port = port;
       FormState.PreviousPage = this;
+      // Hidden first: a port that fails in Form2's constructor already shows this form again.
+      Hide();
       Form2 form2 = new Form2();
       form2.Show();
-      Hide();
     }
 
     private void InitializeComponent() {

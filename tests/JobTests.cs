@@ -71,7 +71,7 @@ namespace Tests {
     }
 
     [Fact]
-    public void Start_ConnectOpensForm2_WhichOpensTheFileGiven() {
+    public void Start_ConnectOpensForm2_WhichOpensTheFileGiven_OrComesBackWhenThePortFails() {
       using(var device = new Device()) Ui.Run(() => {
         var form2 = device.Connect(Dmx("1;0;470;478;-3"));
         Ui.Until(() => Ui.Seen.Contains("Open configuration"));
@@ -80,6 +80,15 @@ namespace Tests {
         Assert.Equal(device.Port, Status(form2, "statusbarComPort"));
         Assert.True(Ticked(form2, 21, "IN1"));
         Assert.True(Ui.Get<Button>(form2, "btnProgram").Enabled);
+      });
+      // A port that does not exist; the unused stand-in only closes the windows afterwards.
+      using(new Device()) Ui.Run(() => {
+        Ui.Reply = DialogResult.Cancel;
+        var form1 = new Form1(new string[0]);
+        form1.Show();
+        Ui.Get<ComboBox>(form1, "cmbPort").Text = "/tmp/ttyXPROG-none";
+        Ui.Get<Button>(form1, "btnConnect").PerformClick();
+        Ui.Until(() => Ui.Seen.Contains("Communication error") && form1.Visible);
       });
     }
 
