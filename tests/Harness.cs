@@ -110,9 +110,13 @@ namespace Tests {
     }
 
     public Form2 Connect(params string[] args) {
+      return Connect(Port, args);
+    }
+
+    public static Form2 Connect(string port, string[] args) {
       var form1 = new Form1(args);
       form1.Show();
-      Ui.Get<ComboBox>(form1, "cmbPort").Text = Port;
+      Ui.Get<ComboBox>(form1, "cmbPort").Text = port;
       Ui.Get<Button>(form1, "btnConnect").PerformClick();
       var form2 = Application.OpenForms.OfType<Form2>().Last();
       Ui.Until(() => Idle(form2) || form1.Visible);

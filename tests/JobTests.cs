@@ -84,11 +84,8 @@ namespace Tests {
       // A port that does not exist; the unused stand-in only closes the windows afterwards.
       using(new Device()) Ui.Run(() => {
         Ui.Reply = DialogResult.Cancel;
-        var form1 = new Form1(new string[0]);
-        form1.Show();
-        Ui.Get<ComboBox>(form1, "cmbPort").Text = "/tmp/ttyXPROG-none";
-        Ui.Get<Button>(form1, "btnConnect").PerformClick();
-        Ui.Until(() => Ui.Seen.Contains("Communication error") && form1.Visible);
+        Device.Connect("/tmp/ttyXPROG-none", new string[0]);
+        Ui.Until(() => Ui.Seen.Contains("Communication error") && Start().Visible);
       });
     }
 
